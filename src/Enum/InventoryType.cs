@@ -1,0 +1,12 @@
+namespace Belderix.Enum
+{
+    public enum InventoryType
+    {
+        Pistol,
+        Rifle,
+        Shotgun,
+        Sniper,
+        Ammo,
+        MedKit
+    }
+}
