@@ -62,6 +62,26 @@ public class GameTests
         Assert.Equal(Row(s.characters[0], "00", "04", "100", "ALIVE"), Scene.Seen(s.rows[2]));
     }
 
+    [Fact]
+    public void ContinueOpensTheTableAtTheNextFrameOnce()
+    {
+        var s = Match(1, 0, 1);
+        Assert.Equal(new[] { "CONTINUE.. 2", "CONTINUE" }, s.End(pressContinue: true));
+        s.gameEnd.Continue.onClick.Invoke();
+        Engine.Frame(Scene.Step);
+        Assert.Equal((0f, "CONTINUE"), (Time.timeScale, s.gameEnd.Continue.GetComponent<Text>().text));
+    }
+
+    [Fact]
+    public void MatchWithFewerCharactersThanRowsShowsOneRowEach()
+    {
+        var s = Match(1, 0, 1);
+        s.End();
+        Assert.Equal(new[] { Row(s.characters[0], "01", "01", "150", "ALIVE"), Row(s.characters[1], "00", "02", "100", "DEAD") },
+            s.rows.Where(r => r.gameObject.activeSelf).Select(Scene.Seen));
+        Assert.Equal("", Scene.Seen(s.rows[2]));
+    }
+
     [Theory]
     [InlineData("Home", "MainMenu", "HomeButton")]
     [InlineData("Replay", "Gameplay", "ReplayButton")]

@@ -77,7 +77,7 @@ namespace Belderix.BattleRoyal
 
             for (int i = 0; i < players.Count; i++)
             {
-                if (players.Count < GameController.Instance.Info_AI.Count)
+                if (i < GameController.Instance.Info_AI.Count)
                 {
                     CharacterDB.Info tempInfo = GameController.Instance.Info_AI[i];
                     GameEndPlayer.Detail tempDetail = new GameEndPlayer.Detail()
@@ -125,6 +125,7 @@ namespace Belderix.BattleRoyal
 
         void OnContinueButtonClick()
         {
+            tempTime = Time.time - endTime;
         }
 
         void OnLeaderboardButtonClick()
