@@ -18,7 +18,7 @@ public class Scene
 {
     const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     public const float Step = 0.25f;
-    public static readonly InventoryType[] Weapons = { InventoryType.Pistol, InventoryType.Rifle, InventoryType.Shotgun, InventoryType.Sniper };
+    static readonly InventoryType[] Weapons = { InventoryType.Pistol, InventoryType.Rifle, InventoryType.Shotgun, InventoryType.Sniper };
     public GameEnd gameEnd;
     public CharacterDB characterDB;
     public GameController gameController;
@@ -85,13 +85,8 @@ public class Scene
         .Select(f => f.GetValue(target) switch { Text t => t.text, Image i => i.sprite?.name, _ => null })
         .Where(s => s != null));
 
-    public static PickUpItem Print(PickUpItem pickUp)
-    {
+    public static void Print(PickUpItem pickUp) =>
         Console.WriteLine($"pickup at {pickUp.transform.position}: {(pickUp.items == null ? "nothing" : string.Join(", ", pickUp.items))}, model {pickUp.modelType}");
-        return pickUp;
-    }
-
-    public static Vector3 Place(int character) => new Vector3(10 * character, 0, 5);
 
     public CharacterDB.Info AddCharacter(CharacterDB.Info info)
     {
@@ -106,11 +101,11 @@ public class Scene
     public void AddAI() => gameController.Info_AI.Add(AddCharacter(characterDB.getRandomInfo));
 
     /// <summary>One kill with the killer's weapon; the victim drops its own weapon and ammo where it stands.</summary>
-    public PickUpItem Kill(int killer, int victim)
+    public void Kill(int killer, int victim)
     {
         characterDB.ShowKill(characters[killer], characters[victim], Weapons[killer % Weapons.Length]);
         Console.WriteLine("kill feed: " + Seen(Get(gameController.gameplayUI, "pvpKilled")));
-        return Print(characterDB.GetPickUpItem(Place(victim), new List<InventoryType> { Weapons[victim % Weapons.Length], InventoryType.Ammo }));
+        Print(characterDB.GetPickUpItem(new Vector3(10 * victim, 0, 5), new List<InventoryType> { Weapons[victim % Weapons.Length], InventoryType.Ammo }));
     }
 
     /// <summary>Starts GameEnd and runs frames until the game is paused; returns each new label of Continue.</summary>
