@@ -27,7 +27,7 @@ namespace Belderix
             Info_AI = Info_AI.OrderByDescending(x => x.Kill).ToList();
         }
 
-        public int GetRankBuyKill(string name)
+        public int GetRankByKill(string name)
         {
             return Info_AI.FindIndex(x => x.name == name) + 1;
         }

@@ -50,7 +50,7 @@ namespace Belderix.BattleRoyal
             GameController.Instance.SortListByKill();
             summary.Flag.sprite = playerInfo.flag;
             summary.Name.text = playerInfo.name;
-            playerRank = GameController.Instance.GetRankBuyKill(playerInfo.name);
+            playerRank = GameController.Instance.GetRankByKill(playerInfo.name);
             summary.Tag.text = playerRank == 1 ? "CHAMPION" : "ELIMINATED" ;
             summary.Title.text = playerRank == 1 ? "YOU ARE THE" : "YOU HAVE BEEN";
             // The rank is padded to two digits, so rank 7 shows as "#07".
