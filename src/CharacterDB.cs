@@ -24,14 +24,12 @@ namespace Belderix
         {
             get
             {
-                Info tempInfo = new Info()
+                return new Info()
                 {
                     name = getRandomName(),
                     flag = getRandomFlag(),
                     Kill = 0,
                 };
-                                
-                return tempInfo;
             }
         }
         [System.Serializable]
@@ -94,9 +92,7 @@ namespace Belderix
 
         public PickUpItem GetPickUpItem(Vector3 WorldPosition)
         {
-            PickUpItem tmpObj = Instantiate(pickUpItemPrefab, WorldPosition, pickUpItemPrefab.transform.rotation);
-
-            return tmpObj;
+            return Instantiate(pickUpItemPrefab, WorldPosition, pickUpItemPrefab.transform.rotation);
         }
         /// <summary>
         /// Unlike the other overload, this one fills the pickup with the given items and

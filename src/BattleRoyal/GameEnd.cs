@@ -104,15 +104,14 @@ namespace Belderix.BattleRoyal
             // player's own detail.
             if (players.Count < playerRank)
             {
-                CharacterDB.Info tempInfo = playerInfo;
                 GameEndPlayer.Detail tempDetail = new GameEndPlayer.Detail()
                 {
-                    flag = tempInfo.flag,
-                    name = tempInfo.name,
-                    kill = tempInfo.Kill,
+                    flag = playerInfo.flag,
+                    name = playerInfo.name,
+                    kill = playerInfo.Kill,
                     rank = playerRank,
-                    score = (tempInfo.Kill * 50) + 100,
-                    status = tempInfo.IsDied ? "DEAD" : "ALIVE"
+                    score = (playerInfo.Kill * 50) + 100,
+                    status = playerInfo.IsDied ? "DEAD" : "ALIVE"
                 };
                 players[players.Count - 1].ShowDetail(tempDetail);
             }
